@@ -1,0 +1,7 @@
+// Stand-in for Unity's Quaternion: only the identity rotation is used.
+namespace UnityEngine;
+
+public struct Quaternion
+{
+    public static Quaternion identity => new Quaternion();
+}
