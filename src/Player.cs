@@ -95,15 +95,16 @@ public class Player : MonoBehaviour
         }
         else if (SceneManager.GetActiveScene().name == "level2")
         {
-            // level2 also needs 50 coins at the finish; fewer ends the game and sets COINS to 1.
+            // level2 also needs 50 coins at the finish; fewer sets COINS to 1, which GameOver reads,
+            // and ends the game.
             if (other.tag == "terminalpoint" && GetComponent<coinmanager>().coincount >= 50)
             {
                 gamemanagerscript.GameFinish();            // 游戏胜利
             }
             else if (other.tag == "terminalpoint" && GetComponent<coinmanager>().coincount < 50)
             {
-                gamemanagerscript.GameOver();              // 游戏结束
                 PlayerPrefs.SetInt("COINS", 1);
+                gamemanagerscript.GameOver();              // 游戏结束
             }
         }
     }

@@ -156,4 +156,29 @@ public class GameTests
         Assert.Equal(Platform.clips, Platform.sharedClip);
         Assert.False(Shown("sharepanel"));
     }
+
+    [Fact]
+    public void Level2FinishNeedsFiftyCoinsElseShowsTheGameOverHint()
+    {
+        Run("scene level2");
+        for (int i = 0; i < 49; i++)
+        {
+            Run("touch coin");
+        }
+        Run("touch terminalpoint", "wait 0.4");
+        Assert.False(Shown("gameover") || Shown("gameoverhint"));
+        Run("wait 0.1");
+        Assert.True(Shown("gameover") && Shown("gameoverhint"));
+        Assert.Equal(49, PlayerPrefs.GetInt("BestCoin"));
+        Assert.False(PlayerPrefs.HasKey("level2"));
+
+        Run("scene level2");
+        for (int i = 0; i < 50; i++)
+        {
+            Run("touch coin");
+        }
+        Run("touch terminalpoint", "wait 0.5");
+        Assert.True(Shown("gamefinished"));
+        Assert.Equal(1, PlayerPrefs.GetInt("level2"));
+    }
 }
