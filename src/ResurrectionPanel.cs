@@ -21,16 +21,21 @@ public class ResurrectionPanel : MonoBehaviour
     {
         RecordingController.rc.PlayerAds(() =>
         {
-            gameObject.SetActive(false);
-            Time.timeScale = 1;
+            ClosePanel();
             revive();
         }, GiveUp);
     }
 
     public void GiveUp()
     {
+        ClosePanel();
+        giveUp();
+    }
+
+    // Hides the panel and resumes the game.
+    private void ClosePanel()
+    {
         gameObject.SetActive(false);
         Time.timeScale = 1;
-        giveUp();
     }
 }
