@@ -36,9 +36,9 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private int coinn;
     /// <summary>
-    /// Off by one against the keys: levelN holds PlayerPrefs key "level(N-1)", which is 1 once that
-    /// scene has been finished.
+    /// levelN holds PlayerPrefs key "levelN", which is 1 once that scene has been finished.
     /// </summary>
+    private int level0;
     private int level1;
     private int level2;
     private int level3;
@@ -48,7 +48,6 @@ public class GameManager : MonoBehaviour
     private int level7;
     private int level8;
     private int level9;
-    private int level10;
     public GameObject next1;
     public GameObject next2;
     public GameObject play1;
@@ -201,21 +200,21 @@ public class GameManager : MonoBehaviour
             }
             ifBGmusicstop = true;
             coinn = PlayerPrefs.GetInt("COINS", 0);
-            level1 = PlayerPrefs.GetInt("level0", 0);
-            level2 = PlayerPrefs.GetInt("level1", 0);
-            level3 = PlayerPrefs.GetInt("level2", 0);
-            level4 = PlayerPrefs.GetInt("level3", 0);
-            level5 = PlayerPrefs.GetInt("level4", 0);
-            level6 = PlayerPrefs.GetInt("level5", 0);
-            level7 = PlayerPrefs.GetInt("level6", 0);
-            level8 = PlayerPrefs.GetInt("level7", 0);
-            level9 = PlayerPrefs.GetInt("level8", 0);
-            level10 = PlayerPrefs.GetInt("level9", 0);
+            level0 = PlayerPrefs.GetInt("level0", 0);
+            level1 = PlayerPrefs.GetInt("level1", 0);
+            level2 = PlayerPrefs.GetInt("level2", 0);
+            level3 = PlayerPrefs.GetInt("level3", 0);
+            level4 = PlayerPrefs.GetInt("level4", 0);
+            level5 = PlayerPrefs.GetInt("level5", 0);
+            level6 = PlayerPrefs.GetInt("level6", 0);
+            level7 = PlayerPrefs.GetInt("level7", 0);
+            level8 = PlayerPrefs.GetInt("level8", 0);
+            level9 = PlayerPrefs.GetInt("level9", 0);
 
             // Each block acts only in the scene whose own key is 1: it hides the NONNEXT overlay
             // image and enables the Button. next1 and next2 each need a child named NONNEXT with
             // an Image, plus a Button, or this throws.
-            if (level1 == 1)
+            if (level0 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level0")
                 {
@@ -225,7 +224,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level2 == 1)
+            if (level1 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level1")
                 {
@@ -235,7 +234,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level3 == 1)
+            if (level2 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level2")
                 {
@@ -245,7 +244,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level4 == 1)
+            if (level3 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level3")
                 {
@@ -255,7 +254,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level5 == 1)
+            if (level4 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level4")
                 {
@@ -265,7 +264,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level6 == 1)
+            if (level5 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level5")
                 {
@@ -275,7 +274,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level7 == 1)
+            if (level6 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level6")
                 {
@@ -285,7 +284,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level8 == 1)
+            if (level7 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level7")
                 {
@@ -295,7 +294,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level9 == 1)
+            if (level8 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level8")
                 {
@@ -305,7 +304,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level10 == 1)
+            if (level9 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level9")
                 {
@@ -383,18 +382,18 @@ public class GameManager : MonoBehaviour
             }
 
             coinn = PlayerPrefs.GetInt("COINS", 0);
-            level1 = PlayerPrefs.GetInt("level0", 0);
-            level2 = PlayerPrefs.GetInt("level1", 0);
-            level3 = PlayerPrefs.GetInt("level2", 0);
-            level4 = PlayerPrefs.GetInt("level3", 0);
-            level5 = PlayerPrefs.GetInt("level4", 0);
-            level6 = PlayerPrefs.GetInt("level5", 0);
-            level7 = PlayerPrefs.GetInt("level6", 0);
-            level8 = PlayerPrefs.GetInt("level7", 0);
-            level9 = PlayerPrefs.GetInt("level8", 0);
-            level10 = PlayerPrefs.GetInt("level9", 0);
+            level0 = PlayerPrefs.GetInt("level0", 0);
+            level1 = PlayerPrefs.GetInt("level1", 0);
+            level2 = PlayerPrefs.GetInt("level2", 0);
+            level3 = PlayerPrefs.GetInt("level3", 0);
+            level4 = PlayerPrefs.GetInt("level4", 0);
+            level5 = PlayerPrefs.GetInt("level5", 0);
+            level6 = PlayerPrefs.GetInt("level6", 0);
+            level7 = PlayerPrefs.GetInt("level7", 0);
+            level8 = PlayerPrefs.GetInt("level8", 0);
+            level9 = PlayerPrefs.GetInt("level9", 0);
 
-            if (level1 == 1)
+            if (level0 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level0")
                 {
@@ -404,7 +403,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level2 == 1)
+            if (level1 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level1")
                 {
@@ -414,7 +413,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level3 == 1)
+            if (level2 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level2")
                 {
@@ -424,7 +423,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level4 == 1)
+            if (level3 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level3")
                 {
@@ -434,7 +433,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level5 == 1)
+            if (level4 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level4")
                 {
@@ -444,7 +443,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level6 == 1)
+            if (level5 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level5")
                 {
@@ -454,7 +453,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level7 == 1)
+            if (level6 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level6")
                 {
@@ -464,7 +463,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level8 == 1)
+            if (level7 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level7")
                 {
@@ -474,7 +473,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level9 == 1)
+            if (level8 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level8")
                 {
@@ -484,7 +483,7 @@ public class GameManager : MonoBehaviour
                     next2.GetComponent<Button>().enabled = true;
                 }
             }
-            if (level10 == 1)
+            if (level9 == 1)
             {
                 if (SceneManager.GetActiveScene().name == "level9")
                 {
