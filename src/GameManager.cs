@@ -83,8 +83,8 @@ public class GameManager : MonoBehaviour
             gameoverhint = GameObject.Find("gameoverhint");         // 获取游戏结束提示
             gameoverhint.SetActive(false);
         }
-        // Called by name, so renaming hidehit breaks this without a compiler error.
-        Invoke("hidehit", 4f);
+        // Called by name, so renaming hidehint breaks this without a compiler error.
+        Invoke("hidehint", 4f);
 
         // With callAds set, these buttons stay hidden and GameFinish writes no progress.
         if (RecordingController.rc.callAds)
@@ -102,7 +102,7 @@ public class GameManager : MonoBehaviour
     /// Hides the start hints 4 s after Start. In level0 GameOver may already have destroyed the tap
     /// hint; Find then returns null and the check skips it.
     /// </summary>
-    void hidehit()
+    void hidehint()
     {
         if (SceneManager.GetActiveScene().name == "level0")
         {
@@ -186,13 +186,13 @@ public class GameManager : MonoBehaviour
             isgameover = true;
             if (SceneManager.GetActiveScene().name == "level0")
             {
-                // Destroying the tap hint here makes a pending hidehit find nothing.
+                // Destroying the tap hint here makes a pending hidehint find nothing.
                 taphint = GameObject.Find("taphint");                   // 获取点击提示
                 Destroy(taphint);                                       // 销毁
             }
             if (SceneManager.GetActiveScene().name == "level2")         // 关卡3不需要
             {
-                Player.GetComponent<coinmanager>().BestCoint();         // 统计分数
+                Player.GetComponent<coinmanager>().BestCoin();          // 统计分数
             }
             if(BGmusic)
             {
@@ -349,7 +349,7 @@ public class GameManager : MonoBehaviour
                 if (SceneManager.GetActiveScene().name == "level2")
                 {
                     PlayerPrefs.SetInt("level2", 1);
-                    Player.GetComponent<coinmanager>().BestCoint();         // 统计分数
+                    Player.GetComponent<coinmanager>().BestCoin();          // 统计分数
                 }
                 if (SceneManager.GetActiveScene().name == "level3")
                 {

@@ -16,7 +16,7 @@ public class coinmanager : MonoBehaviour
         }
     }
 
-    public void BestCoint()
+    public void BestCoin()
     {
         if (coincount > PlayerPrefs.GetInt("BestCoin", 0))
         {
