@@ -118,12 +118,10 @@ public class GameManager : MonoBehaviour
 
     void Update()
     {
-        Scene scene = SceneManager.GetActiveScene();
-
         // level3 measures how far the current y is below sumheight, so the value can fall as well
         // as rise. E.g. sumheight 200, y 150: (200 - 150) / 200 * 100 = 25%. Only the top is
         // capped; y above sumheight shows a negative value.
-        if (scene.name == "level3")
+        if (SceneManager.GetActiveScene().name == "level3")
         {
             // If Player is destroyed, the last known position is kept.
             if (Player != null)

@@ -23,8 +23,7 @@ public class ModePanel : MonoBehaviour
         {
             x.gameObject.SetActive(false);
         }
-        int log = PlayerPrefs.GetInt("Mode", 0);
-        choices[log].SetActive(true);
+        choices[PlayerPrefs.GetInt("Mode", 0)].SetActive(true);
         // UnlockA defaults to 1, so skin 0 is open on a fresh install; the others default to
         // locked.
         if(PlayerPrefs.GetInt("UnlockA", 1) == 1)
