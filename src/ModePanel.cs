@@ -17,11 +17,11 @@ public class ModePanel : MonoBehaviour
     {
         foreach(var x in masks)
         {
-            x.gameObject.SetActive(true);
+            x.SetActive(true);
         }
         foreach(var x in choices)
         {
-            x.gameObject.SetActive(false);
+            x.SetActive(false);
         }
         choices[PlayerPrefs.GetInt("Mode", 0)].SetActive(true);
         // UnlockA defaults to 1, so skin 0 is open on a fresh install; the others default to
@@ -58,7 +58,7 @@ public class ModePanel : MonoBehaviour
     {
         foreach (var x in choices)
         {
-            x.gameObject.SetActive(false);
+            x.SetActive(false);
         }
         PlayerPrefs.SetInt("Mode", id);
         choices[id].SetActive(true);
@@ -92,7 +92,7 @@ public class ModePanel : MonoBehaviour
             }
             foreach (var x in choices)
             {
-                x.gameObject.SetActive(false);
+                x.SetActive(false);
             }
             PlayerPrefs.SetInt("Mode", unlockID);
             print("ID" + PlayerPrefs.GetInt("Mode", 0));

@@ -77,7 +77,7 @@ public class Player : MonoBehaviour
                 Instantiate(deadeffect, transform.position, Quaternion.identity);
                 // PlayClipAtPoint plays on its own temporary source, so the sound outlives the
                 // deactivation below.
-                AudioSource.PlayClipAtPoint(deadSound, gameObject.transform.position);
+                AudioSource.PlayClipAtPoint(deadSound, transform.position);
                 gamemanagerscript.GameOver();
                 gameObject.SetActive(false); 
             });
